@@ -27,7 +27,7 @@ namespace FolderStats
             foreach (var file in Directory.GetFiles(root))
             {
                 num_files += 1;
-                size_result += new System.IO.FileInfo(file).Length;
+                size_result += new FileInfo(file).Length;
             }
         }
 
@@ -55,7 +55,7 @@ namespace FolderStats
             string[] folders;   
             if(args[0] == "--filelist")
             {
-                string folderstring = System.IO.File.ReadAllText(args[1]);
+                string folderstring = File.ReadAllText(args[1]);
                 // The list is split on the 0x03 control character, so a trailing separator leaves
                 // an empty entry that comes out as a null record.
                 folders = folderstring.Split('\x0003');
